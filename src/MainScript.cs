@@ -158,8 +158,8 @@ public class MainScript : MonoBehaviour {
 		{
 			ObjText.text = "Get 1000 Points";
 			ObjText2.text = "and Rescue the Dino!!";
-			TotalScore.text = "/500";
-			Points = 500;
+			TotalScore.text = "/1000";
+			Points = 1000;
 			targetTime = 120;
 		}
 
