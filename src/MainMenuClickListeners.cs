@@ -87,12 +87,12 @@ public class MainMenuClickListeners : MonoBehaviour {
 	}
 	
 	void Update () {
-		// exitClassObject is only assigned on Android in Start, so this call depends on that setup
-		// having run.
+		// exitClassObject is only assigned on Android in Start, so it is called only once that setup
+		// has run.
 		if (Input.GetKeyUp (KeyCode.Escape)) {
 			if (Application.platform == RuntimePlatform.Android) {
 				exitClassObject.Call ("ShowExitDialog");
-			} else {
+			} else if (exitClassObject != null) {
 				exitClassObject.Call("ShowExitDialog");// Android Back Key Exit Alertbox
 			}
 

@@ -62,7 +62,7 @@ public class ModeSelection : MonoBehaviour {
 		GameObject.FindWithTag("MainCamera").transform.Rotate(Vector3.up * 20.0f *  Time.deltaTime);
 		if(Input.GetKeyDown(KeyCode.Escape))
 		{
-			Application.LoadLevel("HorseSelection");
+			Application.LoadLevel("DinoSelection");
 		}
 	}
 

@@ -57,7 +57,8 @@ public class PauseMenuButtons : MonoBehaviour {
 	
 	void RestartUpClickListener(GameObject sender) {
 		// Reloading the scene runs MainScript.Start again, which resets counters through
-		// StaticVariables.reset.
+		// StaticVariables.reset; the static pause flag is not among them.
+		StaticVariables.game_Pause = false;
 		Application.LoadLevel(Application.loadedLevel);
 	}
 	

@@ -90,7 +90,7 @@ public class GameTests
 		Assert.Equal(before + 20, GameObject.Find("Main Camera").transform.rotation.eulerAngles.y, 2);
 		Debug.lines.Clear();
 		Run("click FreeMode", "click Challenge", "click Back", "back");
-		Assert.Equal(new string[] { "LoadLevel FreeModeScene", "LoadLevel LevelSelection", "LoadLevel DinoSelection", "LoadLevel HorseSelection" },
+		Assert.Equal(new string[] { "LoadLevel FreeModeScene", "LoadLevel LevelSelection", "LoadLevel DinoSelection", "LoadLevel DinoSelection" },
 			Debug.lines.FindAll(delegate(string line) { return line.StartsWith("LoadLevel"); }));
 		Assert.Equal(3, Logged(Click).Count);
 	}
@@ -232,7 +232,9 @@ public class GameTests
 		Run("level 4", "click OK", "set CarCounter 3", "open PauseScreen", "click NotNow");
 		Assert.False(Level().PauseScreen.activeSelf);
 		Assert.NotNull(GameObject.Find("Attack"));
+		StaticVariables.game_Pause = true;
 		Run("open PauseScreen", "click Restart");
+		Assert.False(StaticVariables.game_Pause);
 		Assert.Equal(0, StaticVariables.CarCounter);
 		Assert.True(Level().Objective.activeSelf);
 		StaticVariables.game_Pause = true;
