@@ -190,7 +190,7 @@ public class MainScript : MonoBehaviour {
 				PositionIndex = Random.Range(0, EnemyTexturePositionDictionary.Count);
 			}
 			EnemyTexturePositionDictionary[PositionIndex] = false;
-			GameObject o = (GameObject) Instantiate(Cage,CagePosition[PositionIndex].position,CagePosition[PositionIndex].rotation);
+			Instantiate(Cage,CagePosition[PositionIndex].position,CagePosition[PositionIndex].rotation);
 		}
 	}
 	void AttackButtonClickListener(GameObject sender)
@@ -235,8 +235,7 @@ public class MainScript : MonoBehaviour {
 			targetTime =0.0f;
 		}
 		
-		string hms = ToHourseMinutesSeconds(targetTime);
-		TimeText.text = hms;
+		TimeText.text = ToHourseMinutesSeconds(targetTime);
 		
 		if(StaticVariables.LevelCounter == 1 || StaticVariables.LevelCounter == 6)
 		{
@@ -283,7 +282,7 @@ public class MainScript : MonoBehaviour {
 				if(onePos){
 					onePos = false;
 					int index = Random.Range(0, CagePosition.Length);
-					GameObject o = (GameObject) Instantiate(Cage,CagePosition[index].position,CagePosition[index].rotation);
+					Instantiate(Cage,CagePosition[index].position,CagePosition[index].rotation);
 				}
 				if(!Player.animation.IsPlaying("bite") && Points > StaticVariables.DinoCounter)
 				{
@@ -325,9 +324,6 @@ public class MainScript : MonoBehaviour {
 		{
 			PlayerPrefs.SetInt("UnlockedLevels", new_level);
 		}
-		else
-		{
-		}
 		
 		// The 2 second delay lets the win moment play before the success dialog covers it.
 		Invoke("ObjSuccessNow",2.0f);
@@ -360,25 +356,15 @@ public class MainScript : MonoBehaviour {
 	private string ToHourseMinutesSeconds(float seconds)
 	{
 		float seconds2 = seconds % 60;
-		float temp2 = seconds2 * 1000;
-		temp2 = temp2 % 100;
 		
 		int minutes = (int)seconds / 60;
-		int hourse = minutes/60;
-		string sep = " ";
-		sep = ":";
-		return ToDualDigit(minutes) + sep + ToDualDigit((int)seconds2)  ;
+		return ToDualDigit(minutes) + ":" + ToDualDigit((int)seconds2)  ;
 	}
 	private string ToMinutesSeconds(float seconds)
 	{
 		float seconds2 = seconds % 60;
-		float temp2 = seconds2 * 1000;
-		temp2 = temp2 % 100;
 		
 		int minutes = (int)seconds / 60;
-		int hourse = minutes/60;
-		string sep = " ";
-		sep = ":";
 		if(!ToDualDigit((int)seconds2).Equals("00"))
 		{
 		return ToDualDigit(minutes) + "Min, " + ToDualDigit((int)seconds2) +"Sec";
