@@ -34,7 +34,7 @@ public class MainMenuClickListeners : MonoBehaviour {
 		RateUs.GetComponent<DialogButton>().TouchUp_Click_Event += RateUsUpClickListener;
 		
 		MoreApps.GetComponent<DialogButton>().TouchDown_Click_Event += MoreClickListener;
-		MoreApps.GetComponent<DialogButton>().TouchUp_Click_Event += MoreUsUpClickListener;
+		MoreApps.GetComponent<DialogButton>().TouchUp_Click_Event += MoreUpClickListener;
 
 		mAudioScript = GameObject.Find("Main Camera").GetComponent<AudioScript>();
 		mAudioScript.playMusic(-1);
@@ -76,7 +76,7 @@ public class MainMenuClickListeners : MonoBehaviour {
 	void MoreClickListener(GameObject sender){
 		mAudioScript.playButtonClickSound();
 	}
-	void MoreUsUpClickListener(GameObject sender){
+	void MoreUpClickListener(GameObject sender){
 		Application.OpenURL("https://play.google.com/store/apps/developer?id=ExampleStudio&hl=en");
 	}
 	void PlayClickListener(GameObject sender){

@@ -33,7 +33,7 @@ public class MainScript : MonoBehaviour {
 	/// <summary>
 	/// Cage slot index to free flag; true means no cage has been placed there yet.
 	/// </summary>
-	public Dictionary<int, bool> EnemyTexturePositionDictionary = new Dictionary<int, bool>();
+	public Dictionary<int, bool> FreeCageSlots = new Dictionary<int, bool>();
 
 	void Start () {
 		
@@ -108,7 +108,7 @@ public class MainScript : MonoBehaviour {
 			TotalScore.text = "/1";
 			Points = 1;
 			targetTime = 120;
-			CageDictionary();
+			PlaceCages();
 		}
 		if(StaticVariables.LevelCounter == 4)
 		{
@@ -151,7 +151,7 @@ public class MainScript : MonoBehaviour {
 			TotalScore.text = "/3";
 			Points = 3;
 			targetTime = 120;
-			CageDictionary();
+			PlaceCages();
 		}
 
 		if(StaticVariables.LevelCounter == 9)
@@ -177,19 +177,19 @@ public class MainScript : MonoBehaviour {
 	/// Puts Points cages on distinct random slots. Points must not exceed CagePosition.Length, or
 	/// the retry loop never finds a free slot.
 	/// </summary>
-	void CageDictionary()
+	void PlaceCages()
 	{
 		for(int i=0;i<CagePosition.Length;i++){
-			EnemyTexturePositionDictionary.Add(i, true);
+			FreeCageSlots.Add(i, true);
 		}
 		for(int i=0;i<Points;i++)
 		{
 			PositionIndex = Random.Range(0, CagePosition.Length);
-			while (!EnemyTexturePositionDictionary[PositionIndex])
+			while (!FreeCageSlots[PositionIndex])
 			{
-				PositionIndex = Random.Range(0, EnemyTexturePositionDictionary.Count);
+				PositionIndex = Random.Range(0, FreeCageSlots.Count);
 			}
-			EnemyTexturePositionDictionary[PositionIndex] = false;
+			FreeCageSlots[PositionIndex] = false;
 			Instantiate(Cage,CagePosition[PositionIndex].position,CagePosition[PositionIndex].rotation);
 		}
 	}
@@ -235,7 +235,7 @@ public class MainScript : MonoBehaviour {
 			targetTime =0.0f;
 		}
 		
-		TimeText.text = ToHourseMinutesSeconds(targetTime);
+		TimeText.text = ToClockText(targetTime);
 		
 		if(StaticVariables.LevelCounter == 1 || StaticVariables.LevelCounter == 6)
 		{
@@ -353,7 +353,7 @@ public class MainScript : MonoBehaviour {
 	/// Formats as mm:ss. For example, 95.7 s gives minutes 1 and seconds 35, so "01:35". Hours are
 	/// not shown.
 	/// </summary>
-	private string ToHourseMinutesSeconds(float seconds)
+	private string ToClockText(float seconds)
 	{
 		float seconds2 = seconds % 60;
 		
